@@ -45,5 +45,6 @@ public class OnDown : MonoBehaviour {
     }
 	void share(){
 		print("end share");
+		EasySDK.CallShare("My score: " + main.score);
 	}
 }

@@ -67,6 +67,7 @@ public class buttonManager : MonoBehaviour {
 	public void FeedBackButtonClick()
 	{
 		print ("FeedBackButtonClick");
+		EasySDK.CallFeedBack();
 	}
 	public void MusicButtenClick()
 	{
