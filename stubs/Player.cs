@@ -54,7 +54,7 @@ public static class Player
                     Input.mousePosition = new Vector3(at[0], at[1], 0);
                     break;
                 case "wait":
-                    for (int frames = (int)Math.Ceiling(double.Parse(rest) / World.step - 1e-6); frames > 0; frames--) World.Frame();
+                    for (int frames = (int)Math.Ceiling(double.Parse(rest) / World.step - 1e-3); frames > 0; frames--) World.Frame();
                     break;
                 case "look":
                     foreach (GameObject o in World.objects.Where(o => o.transform.parent == null).ToArray()) Look(o, "");
