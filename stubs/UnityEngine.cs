@@ -296,7 +296,7 @@ namespace UnityEngine
             time += dt;
             realTime += step;
             Physics(dt);
-            MonoBehaviour[] live = Behaviours().ToArray();
+            IEnumerable<MonoBehaviour> live = Behaviours();
             foreach (MonoBehaviour b in live)
             {
                 if (!b.started && b.enabledNow)
