@@ -110,19 +110,18 @@ public class EasySDK : MonoBehaviour
 	private bool isPause=true;
 	
 	/// <summary>
-	/// Ignores the pause flag Unity passes and alternates instead, starting with onPause. This
-	/// stays correct only while calls arrive in strict pause/resume pairs.
+	/// Reports onPause or onResume from the pause flag Unity passes, and keeps that flag.
 	/// </summary>
-	private void OnApplicationPause()
+	private void OnApplicationPause(bool pauseStatus)
 	{
 		//友盟统计的处理
-		if(isPause)
+		if(pauseStatus)
 		{
 			UmengController.onPause();
 		}else{
 			UmengController.onResume(umengAppKey, UmengController.channel);
 		}
-		isPause = !isPause;
+		isPause = pauseStatus;
 	}
 	
 	private void OnApplicationQuit()

@@ -272,14 +272,14 @@ public class GameTests
     }
 
     [Fact]
-    public void PauseAndResumeAlternateAnalyticsAndQuitKeepsSettingsAndBestForTheNextStart()
+    public void PauseAndResumeReachAnalyticsAndQuitKeepsSettingsAndBestForTheNextStart()
     {
         Said();
-        Do("pause", "resume", "pause");
+        Do("resume", "pause", "resume");
         PlayerPrefsController.Instance.ChangeBgMusicState();
         PlayerPrefs.SetInt("score", 7);
         Do("quit");
-        Assert.Equal(new[] { agent + "onPause(activity)", agent + "onResume(activity, YOUR_UMENG_APP_KEY, 360)", agent + "onPause(activity)", agent + "onKillProcess(activity)" },
+        Assert.Equal(new[] { agent + "onResume(activity, YOUR_UMENG_APP_KEY, 360)", agent + "onPause(activity)", agent + "onResume(activity, YOUR_UMENG_APP_KEY, 360)", agent + "onKillProcess(activity)" },
             Said().Where(l => l.StartsWith(agent)));
         Restart("Game");
         Assert.Equal((AudioState.turnOff, 7, 0f), (PlayerPrefsController.Instance.bgMusicState, PlayerPrefs.GetInt("score"), BackgroundMusicController.Instance.audioSrc.volume));
