@@ -6,7 +6,7 @@ public class playerControl : MonoBehaviour
     /// <summary>
     /// Only used within Update; it holds the mouse position in world space.
     /// </summary>
-    private Vector3 Mousepot;
+    private Vector3 mousePos;
     private int badcount;
     void OnEnable()
     {
@@ -21,16 +21,16 @@ public class playerControl : MonoBehaviour
 	void Update()
 	{
         //鱼钩跟随鼠标
-        Mousepot = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         // Outside ±2.45 the hook keeps its last x instead of clamping, so a fast sweep past the
         // edge can leave it short of the border.
-        if (Mousepot.x < -2.45f || Mousepot.x > 2.45f)
+        if (mousePos.x < -2.45f || mousePos.x > 2.45f)
         {
             transform.localPosition = new Vector3(transform.localPosition.x,transform.localPosition.y,0);
         }
         else
         {
-            transform.localPosition = new Vector3(Mousepot.x, transform.localPosition.y, 0);
+            transform.localPosition = new Vector3(mousePos.x, transform.localPosition.y, 0);
         }
 	}
     //人物逻辑
@@ -60,14 +60,14 @@ public class playerControl : MonoBehaviour
                     badcount = 0;   
                 }
             }
-            float tmpr = Random.Range(3.0f, 5.0f);
+            float pushX = Random.Range(3.0f, 5.0f);
             // Random.Range(1,3) yields 1 or 2, giving an even chance of knocking the bad fish left
             // or right.
             if (Random.Range(1, 3) == 2)
             { 
-                tmpr = -tmpr;
+                pushX = -pushX;
             }
-            iTween.MoveBy(other.gameObject, new Vector3(tmpr, 1, 0), 1);
+            iTween.MoveBy(other.gameObject, new Vector3(pushX, 1, 0), 1);
             iTween.ShakeRotation(GameObject.Find("tk2dCamera"), new Vector3(0, 0, 1), 0.1f);
         }
 
